@@ -82,6 +82,14 @@ public partial class BuildingCircleHandling : MonoBehaviour
        
     }
 
+    // Makes the city named in PlayerPrefs "LoadCity", starting with a Police building on a new circle
+    City CreateCity()
+    {
+        var city = new City(PlayerPrefs.GetString("LoadCity"), new List<Building> { new Building("Police", 0, 10) });
+        Map.cities.Add(city);
+        return city;
+    }
+
     //Spawner bygningerne og Cirklerne
     void SpawnCity(City city)
     {
