@@ -84,7 +84,10 @@ public static class Program
         for (int i = 0; i < Engine.Objects.Count; i++)
         {
             var p = Engine.Objects[i].transform.position;
-            Console.WriteLine($"  {i} {Engine.Objects[i].name} ({p.x:0.##}, {p.y:0.##}, {p.z:0.##})");
+            Console.WriteLine($"  {i} {Engine.Objects[i].name} ({Round(p.x)}, {Round(p.y)}, {Round(p.z)})");
         }
     }
+
+    // Adding 0 turns a -0 left by rounding into 0.
+    static float Round(float value) => MathF.Round(value, 2) + 0f;
 }

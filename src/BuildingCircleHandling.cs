@@ -50,6 +50,11 @@ public partial class BuildingCircleHandling : MonoBehaviour
     /// </summary>
     void Load()
     {
+        if (!File.Exists(savePath))
+        {
+            this.Map = new Map();
+            Save();
+        }
 
         BinaryFormatter bf = new BinaryFormatter();
         // The binder limits deserialization to the map's own types, so any other type named in the
@@ -65,7 +70,7 @@ public partial class BuildingCircleHandling : MonoBehaviour
 
         if (city == null)
         {
-            CreateCity();
+            city = CreateCity();
         }
 
         SpawnCity(city);
@@ -76,9 +81,8 @@ public partial class BuildingCircleHandling : MonoBehaviour
     {
         Debug.Log("Current city is " + PlayerPrefs.GetString("LoadCity"));
       
-        // First() throws when no city matches, so the null branch below is reached only if a
-        // stored entry is itself null.
-        return Map.cities.Where(city => city.Name == PlayerPrefs.GetString("LoadCity")).First();
+        // FirstOrDefault() gives null when no city matches, so Load creates the city.
+        return Map.cities.Where(city => city.Name == PlayerPrefs.GetString("LoadCity")).FirstOrDefault();
        
     }
 
@@ -95,10 +99,9 @@ public partial class BuildingCircleHandling : MonoBehaviour
     {
         // Der tegnes først SpawnPoints for hver bygning og circle
 
+        // One list for all buildings, so each radius draws its circle and sets out its spots once.
+        List<float> radiuses = new List<float>();
         city.Buildings.ForEach(building => {
-            // This list is recreated for every building, so each building draws its own circle and
-            // spots even when radii repeat.
-            List<float> radiuses = new List<float>();
 
             Circle circle = building.Circle;
         
@@ -130,7 +133,7 @@ public partial class BuildingCircleHandling : MonoBehaviour
         if (buildingPrefab == null)
         {
             Debug.Log("Building did not exist!");
-            throw new Exception("Building did not exist: Prefabs/Buildings/" + building.Name);
+            throw new Exception("Building did not exist: Prefabs/Building/" + building.Name);
         }
         Debug.Log(building.Id);
         Debug.Log(building.Circle.SpawnPoints.Count);
@@ -167,9 +170,9 @@ public partial class BuildingCircleHandling : MonoBehaviour
 
     void SpawnBuildingSpots(GameObject spotPrefab, Circle circle, int count)
     {
-        // With 361 circle points and count 4 the step is 90, giving spots at indexes 0, 90, 180,
-        // 270 and 360; the last lies on the first.
-        for (int i = 0; i < circle.AllCirclePoints.Length; i += circle.AllCirclePoints.Length / count)
+        // With 361 circle points and count 4 the step is 90, giving spots at indexes 0, 90, 180
+        // and 270; the closing point 360 lies on the first, so it gets none.
+        for (int i = 0; i < circle.AllCirclePoints.Length - 1; i += circle.AllCirclePoints.Length / count)
         {
             GameObject spot = Instantiate(spotPrefab, circle.AllCirclePoints[i], Quaternion.identity);
             

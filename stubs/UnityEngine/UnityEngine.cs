@@ -41,8 +41,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-        public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-
         internal Component CopyTo(GameObject owner)
         {
             var copy = (Component)MemberwiseClone();
