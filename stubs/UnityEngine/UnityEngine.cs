@@ -36,7 +36,6 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal bool started;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
@@ -45,12 +44,14 @@ namespace UnityEngine
         {
             var copy = (Component)MemberwiseClone();
             copy.gameObject = owner;
-            copy.started = false;
             return copy;
         }
     }
 
-    public class MonoBehaviour : Component { }
+    public class MonoBehaviour : Component
+    {
+        internal bool started;
+    }
 
     public class Camera : Component { }
 
