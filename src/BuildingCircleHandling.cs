@@ -40,8 +40,14 @@ public partial class BuildingCircleHandling : MonoBehaviour
         {
             file = File.Open(savePath, FileMode.Open);
         }
-        bf.Serialize(file, this.Map);
-        file.Close();
+        try
+        {
+            bf.Serialize(file, this.Map);
+        }
+        finally
+        {
+            file.Close();
+        }
     }
 
     /// <summary>
@@ -61,8 +67,14 @@ public partial class BuildingCircleHandling : MonoBehaviour
         // file ends the load with an exception.
         bf.Binder = new MapBinder();
         FileStream file = File.Open(savePath, FileMode.Open);
-        this.Map = (Map)bf.Deserialize(file);
-        file.Close();
+        try
+        {
+            this.Map = (Map)bf.Deserialize(file);
+        }
+        finally
+        {
+            file.Close();
+        }
 
         var cityExists = Map.cities.Select(ci => ci.Name == name);
 
