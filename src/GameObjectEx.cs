@@ -19,9 +19,8 @@ public static class GameObjectEx
 
         for (int i = 0; i < pointCount; i++)
         {
-            // The constant converts degrees to radians; point 90 sits at 90 degrees, for example
-            // (radius, 0, 0).
-            var rad = 0.0174532924F * (i * 360f / segments);
+            // Point 90 sits at 90 degrees, for example (radius, 0, 0).
+            var rad = Mathf.Deg2Rad * (i * 360f / segments);
             // Points lie flat on the XZ plane around the container's local origin.
             points[i] = new Vector3(Mathf.Sin(rad) * radius, 0, Mathf.Cos(rad) * radius);
         }
