@@ -76,8 +76,6 @@ public partial class BuildingCircleHandling : MonoBehaviour
             file.Close();
         }
 
-        var cityExists = Map.cities.Select(ci => ci.Name == name);
-
         var city = GetCurrentCity(); //We are getting the current city...
 
         if (city == null)

@@ -14,16 +14,8 @@ public class BuildingSpotLogic : MonoBehaviour
 
     void OnMouseDown()
     {   
-        // Nuværende placering af det objekt der klikkes på
-        float x = this.transform.position.x;
-        float y = this.transform.position.y;
-        float z = this.transform.position.z;
-        Vector3 origin = new Vector3(x, y, z);
-
         // Denne variabel bruges til at vælge hvilken bygning det spawnes
         System.Random i = new System.Random();
-        // ind is drawn but never read; bid picks the building.
-        int ind = i.Next(1, 4);
         string name = "Police";
         // Next's upper bound is exclusive, so bid is 0 to 3 and every case is covered.
         int bid = i.Next(0, 4);

@@ -33,7 +33,7 @@ public class SelectableMapItem : MonoBehaviour
         SceneFade findFirst = GameObject.Find("Fade").GetComponent<SceneFade>();
 
         // Direction 1 darkens the screen while the camera moves.
-        float fadeTime = findFirst.BeginFade(1);
+        findFirst.BeginFade(1);
     }
 
 }
