@@ -15,10 +15,10 @@ public class BuildingSpotLogic : MonoBehaviour
     void OnMouseDown()
     {   
         // Denne variabel bruges til at vælge hvilken bygning det spawnes
-        System.Random i = new System.Random();
+        System.Random random = new System.Random();
         string name = "Police";
         // Next's upper bound is exclusive, so bid is 0 to 3 and every case is covered.
-        int bid = i.Next(0, 4);
+        int bid = random.Next(0, 4);
         switch (bid)
         {
             case 0:

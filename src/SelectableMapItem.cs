@@ -30,10 +30,10 @@ public class SelectableMapItem : MonoBehaviour
     {
         targetPosition = this.gameObject.transform.position;
         camera_move_enabled = true;
-        SceneFade findFirst = GameObject.Find("Fade").GetComponent<SceneFade>();
+        SceneFade sceneFade = GameObject.Find("Fade").GetComponent<SceneFade>();
 
         // Direction 1 darkens the screen while the camera moves.
-        findFirst.BeginFade(1);
+        sceneFade.BeginFade(1);
     }
 
 }
